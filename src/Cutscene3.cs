@@ -111,7 +111,7 @@ public class Cutscene3 : MonoBehaviour
     /// Types one character per CanvasAni.textspeed seconds; a 40-character line at 0.05 takes 2 s.
     /// Overlapping calls interleave into the same text.
     /// </summary>
-    IEnumerator PrintText(string s)
+    public IEnumerator PrintText(string s)
     {
         s = TextManager.FormatiereText(s);
 
@@ -128,7 +128,7 @@ public class Cutscene3 : MonoBehaviour
     /// Fades the dialogue button's image and text alpha from a to b over duration; a fade-out also
     /// disables and hides it at the end.
     /// </summary>
-    private IEnumerator FadeButton(bool fadeIn, float duration)
+    public IEnumerator FadeButton(bool fadeIn, float duration)
     {
         var button = btn;
         button.gameObject.SetActive(true);
