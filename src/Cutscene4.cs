@@ -67,7 +67,20 @@ public class Cutscene4 : MonoBehaviour
         kingAni.SetInteger("talkModus", 7);
         guardSkeleton.gameObject.SetActive(true);
         spielercam.gameObject.GetComponent<TurnierManager>().WechselKampflied();
-        
+        StartCoroutine(SkeletAuftritt());
+    }
+
+    /// <summary>
+    /// As Cutscene3.RitterTalk: after the skeleton's entrance the tournament manager goes on under
+    /// full black.
+    /// </summary>
+    IEnumerator SkeletAuftritt()
+    {
+        yield return new WaitForSeconds(3);
+        FadeOut();
+        yield return new WaitForSeconds(3);
+        spielercam.gameObject.GetComponent<TurnierManager>().Scene4Ende();
+        FadeIn();
     }
 
     /// <summary>

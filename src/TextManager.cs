@@ -22,7 +22,8 @@ public class TextManager : MonoBehaviour
 
 	void Start () 
 	{
-		
+		GuiEinlesen ();
+		DialogeEinlesen ();
 	}
 
 	void Update () 

@@ -40,9 +40,12 @@ public class VorStadtManager : MonoBehaviour, IStoryManager
 		{
 			ChangeShader ();
 		}
-		// Called on every start, so the scene always begins with the gate in its repaired state
-		// and the guard on line 23.
-		ZahnradGegeben ();
+		// Once the gear has been given, the scene begins with the gate in its repaired state and
+		// the guard on line 23.
+		if (PlayerPrefs.GetInt ("zahnradGegeben") > 0)
+		{
+			ZahnradGegeben ();
+		}
 
 		if (kommtVonStadt) 
 		{
