@@ -90,7 +90,7 @@ namespace UnityEngine
         }
     }
 
-    public class Coroutine
+    internal class Coroutine
     {
         internal IEnumerator routine;
         internal int fromFrame;

@@ -189,7 +189,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
 
         public T GetComponent<T>()
         {
@@ -246,7 +245,7 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         Vector3 place;
-        public Quaternion rotation = Quaternion.Euler(0f, 0f, 0f);
+        public Quaternion rotation;
         Transform parentTransform;
         readonly List<Transform> children = new List<Transform>();
 

@@ -8,7 +8,6 @@ namespace UnityEngine
         internal string scene;
         public float progress;
         public bool allowSceneActivation = true;
-        public bool isDone;
     }
 }
 
@@ -68,7 +67,6 @@ namespace UnityEngine.SceneManagement
             else if (loading.allowSceneActivation)
             {
                 loading.progress = 1f;
-                loading.isDone = true;
                 LoadScene(loading.scene);
             }
         }

@@ -47,8 +47,7 @@ namespace UnityEngine.UI
         {
             None,
             ColorTint,
-            SpriteSwap,
-            Animation
+            SpriteSwap
         }
 
         public Transition transition = Transition.ColorTint;
