@@ -364,7 +364,7 @@ public class TrainingManager : MonoBehaviour, IStoryManager
 	void ChangeShader()
 	{
 		Shader newShader = Shader.Find ("Mobile/Diffuse");
-		Renderer[] renderers =  FindObjectsOfType<Renderer> ();
+		Renderer[] renderers =  FindObjectsOfType<Renderer> (true);
 		for (int i = 0; i < renderers.Length; i++) 
 		{
 			if (renderers [i].material.shader.name.Equals ("Standard")) 

@@ -286,7 +286,7 @@ public class TurnierManager : MonoBehaviour, IStoryManager
 	void ChangeShader()
 	{
 		Shader newShader = Shader.Find ("Mobile/Diffuse");
-		Renderer[] renderers =  FindObjectsOfType<Renderer> ();
+		Renderer[] renderers =  FindObjectsOfType<Renderer> (true);
 		for (int i = 0; i < renderers.Length; i++) 
 		{
 			if (renderers [i].material.shader.name.Equals ("Standard")) 

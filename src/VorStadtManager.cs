@@ -161,7 +161,7 @@ public class VorStadtManager : MonoBehaviour, IStoryManager
 	void ChangeShader()
 	{
 		Shader newShader = Shader.Find ("Mobile/Diffuse");
-		Renderer[] renderers =  FindObjectsOfType<Renderer> ();
+		Renderer[] renderers =  FindObjectsOfType<Renderer> (true);
 		for (int i = 0; i < renderers.Length; i++) 
 		{
 			if (renderers [i].material.shader.name.Equals ("Standard")) 
